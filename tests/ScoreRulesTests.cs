@@ -1,0 +1,52 @@
+using System.IO;
+using UnityEngine;
+using Xunit;
+using Array = UnityScript.Lang.Array;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+public class ScoreRulesTests
+{
+	static Global newGlobal()
+	{
+		Engine.Reset(null);
+		Engine.output = new StringWriter();
+		GameObject o = new GameObject("Global");
+		o.AddComponent<AudioSource>();
+		return o.AddComponent<Global>();
+	}
+
+	static string entry(string name, int total) { return name + "," + (total - 17) + ",1,1,1,1,1,1,1,1,1,1,1,1,1,1,1,1,1"; }
+
+	[Fact]
+	public void updateAfterLevelKeepsOnlyALowerStrokeAsTheBest()
+	{
+		Global g = newGlobal();
+		PlayerPrefs.SetString("bests", "0,4,x,4");
+		g.scores = new Array(5, 5, 6, 3);
+		for (int hole = 1; hole <= 4; hole++)
+		{
+			g.hole = hole;
+			g.updateAfterLevel();
+		}
+		Assert.Equal("5,4,6,3", PlayerPrefs.GetString("bests"));
+		Assert.Equal(5, g.hole);
+	}
+
+	[Fact]
+	public void setHighScorePutsAnEntryAtItsRankAndATieDoesNotDisplace()
+	{
+		Global g = newGlobal();
+		g.total = 60;
+		g.setHighScore(entry("AAA", 60));
+		Assert.Equal(entry("AAA", 60), PlayerPrefs.GetString("top1"));
+		for (int i = 1; i <= 5; i++) PlayerPrefs.SetString("top" + i, entry("N" + i, 40 + 10 * i));
+		g.total = 65;
+		g.setHighScore(entry("NEW", 65));
+		g.total = 50;
+		g.setHighScore(entry("TIE", 50));
+		string[] names = new string[5];
+		for (int i = 1; i <= 5; i++) names[i - 1] = PlayerPrefs.GetString("top" + i).Split(',')[0];
+		Assert.Equal(new[] { "N1", "TIE", "N2", "NEW", "N3" }, names);
+	}
+}

@@ -48,6 +48,7 @@ public static class Host
 			else GUI.typed += argument;
 			break;
 		case "done": if (iPhoneKeyboard.current != null) iPhoneKeyboard.current.active = false; break;
+		case "focus": Engine.Focus(); break;
 		case "show": show(argument); break;
 		case "prefs": foreach (var pair in PlayerPrefs.all) Engine.Log(pair.Key + "=" + pair.Value); break;
 		default: Engine.Log("error: unknown command " + name); break;

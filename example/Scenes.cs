@@ -48,7 +48,88 @@ public static class Scenes
 			button("BtnNewGame", root, 2, -4, "Global", "loadSection", "restartGame");
 		});
 		add("SectionLoadingScreen", () => section<SectionLoadingScreen>("SectionLoadingScreen"));
+		for (int i = 1; i <= 18; i++)
+		{
+			int number = i;
+			add("SectionGameplayHole" + i, () => hole(number));
+		}
 	}
+
+	static readonly string[] sounds = {
+		"AudioPlayerPushOff", "AudioBossFiring1", "AudioBossFiring2", "AudioBossFiring3", "AudioBossFiring4", "AudioBossFiring5",
+		"AudioBossFiring6", "AudioFiredMale", "AudioFiredFemale", "AudioWinBoss", "AudioWinMale", "AudioWinFemale", "AudioPlayerHitWall",
+		"AudioBossFire1", "AudioBossFire2", "AudioBossFire3", "AudioBossFire4", "AudioChooseBoss", "AudioChooseDriver", "AudioChooseIron",
+		"AudioChoosePutter", "AudioFinishBad", "AudioFinishGood", "AudioHole1", "AudioHole4", "AudioHole7", "AudioHole10", "AudioHole13",
+		"AudioHole16", "AudioScoreAce", "AudioScoreBirdie", "AudioScoreBogey", "AudioScoreDoubleBogey", "AudioScoreEagle", "AudioScorePar",
+		"AudioScoreStrokeLimit", "AudioUseBoss", "AudioUseDriver", "AudioUseIron", "AudioUsePutter", "AudioClap", "AudioGroan" };
+
+	static readonly string[] popups = { "PopupAce", "PopupBirdie", "PopupBogey", "PopupDoubleBogey", "PopupEagle", "PopupPar", "PopupDoublePar", "PopupPenalty", "PopupLimit" };
+
+	/// <summary>
+	/// A hole: the course (a 14 x 6 ground that is the touch area, walled round, the tee at x -5 and the cup
+	/// 3 to 9 further right) under the Gameplay Camera, and the HUD 100 to the right under the Hud Camera, its buttons on screen above and below the ground.
+	/// </summary>
+	static void hole(int number)
+	{
+		GameObject root = section<SectionGameplay>("SectionGameplay", "Gameplay Camera");
+		GameObject ground = obj("Collision", root, 0, 0, 0, 14, 6);
+		ground.AddComponent<Collider>();
+		ButtonMessage touchArea = ground.AddComponent<ButtonMessage>();
+		touchArea.target = "SectionGameplay";
+		touchArea.message = "setTouchingOverGame";
+		wall(ground, 0, 3.25f, 15, 0.5f);
+		wall(ground, 0, -3.25f, 15, 0.5f);
+		wall(ground, -7.25f, 0, 0.5f, 7);
+		wall(ground, 7.25f, 0, 0.5f, 7);
+		obj("PlayerStartPoint", root, -5, 1, 0);
+		GameObject player = obj("Player", root, -5, 1, 0, 0.5f, 0.5f);
+		player.AddComponent<Rigidbody>().drag = 2;
+		player.AddComponent<Collider>();
+		player.AddComponent<PlayerCollision>();
+		GameObject playerSprite = obj("Sprite", player, -5, 1, 0);
+		foreach (string club in new[] { "Driver", "Iron", "Putter", "Special" }) sprite(club, playerSprite, -5, 0).AddComponent<PlayerSpriteAnimation>();
+		sprite("Sprite", obj("Arrow", player, -5, 1, 0), -5, 0).AddComponent<ArrowAnimation>();
+		GameObject goal = obj("Goal", root, -2 + (number - 1) % 7, 1, 0);
+		goal.AddComponent<Collider>().isTrigger = true;
+		goal.AddComponent<GoalCollision>();
+		sprite("Sprite", goal, goal.transform.position.x, 0).AddComponent<GoalAnimation>();
+		sprite("BtnCancel", root, 0, 0);
+		obj("TPS Hoorah", root, 0, 2, 0).AddComponent<Animation>();
+		GameObject popupParent = obj("Popups", root, 0, 2, 0);
+		foreach (string popup in popups) sprite(popup, popupParent, 0, 0);
+		GameObject audio = obj("Audio", root, 0, 0, 0);
+		foreach (string name in sounds) sound(name, audio);
+
+		camera("Hud Camera", 100);
+		GameObject hud = obj("HUD", root, 100, 1, 0);
+		sprite("BlackTransparentOverlay", hud, 100, 0);
+		GameObject stats = obj("CurrentLevelStats", hud, 100, 1, 4.4f);
+		foreach (string name in new[] { "TxtHudStroke", "TxtHudHole", "TxtHudPar", "TxtHudBest" }) digit(name, stats, 100, 4.4f);
+		GameObject clubButtons = obj("ClubButtons", hud, 100, 1, -4.4f);
+		string[] clubs = { "Driver", "Iron", "Putter", "Special" };
+		for (int i = 0; i < 4; i++) button("Btn" + clubs[i], clubButtons, 94 + 4 * i, -4.4f, "SectionGameplay", "switchPlayer", clubs[i]);
+		GameObject specialLock = obj("BtnSpecialLock", hud, 106, 1.5f, -4.4f, 3, 1.5f);
+		specialLock.AddComponent<Renderer>();
+		specialLock.AddComponent<Collider>();
+		obj("ButtonBlocker", hud, 100, 1.5f, -4.4f, 15, 1.5f).AddComponent<Collider>();
+		button("BtnPlayPause", hud, 106.5f, 4.4f, "SectionGameplay", "pauseGame", null, 2);
+		GameObject card = obj("Scorecard", hud, 100, 3, 0);
+		scorecard(card, 100);
+		GameObject menu = obj("GameplayDisplay", card, 100, 3, 4.2f);
+		string[] names = { "BtnResume", "BtnRetry", "BtnMulligan", "BtnHome", "BtnControls2", "BtnOptions2" };
+		string[] sections = { null, "retry", "mulligan", "home", "controls2", "options2" };
+		for (int i = 0; i < 6; i++) button(names[i], menu, 93 + 2 * i, 4.2f, i == 0 ? "SectionGameplay" : "Global", i == 0 ? "pauseGame" : "loadSection", sections[i], 1.8f, 3);
+		GameObject over = obj("GameOverDisplay", card, 100, 3, 4.2f);
+		sprite("EnterName", over, 100, -3);
+		button("BtnGameOverRetry", over, 96, 4.2f, "Global", "loadSection", "retry", 3, 3);
+		button("BtnGameOverHome", over, 100, 4.2f, "Global", "loadSection", "home", 3, 3);
+	}
+
+	static void wall(GameObject parent, float x, float z, float width, float depth)
+	{
+		obj("Wall", parent, x, 1, z, width, depth).AddComponent<Collider>();
+	}
+
 
 	static void add(string name, Action build) { Engine.scenes.Add(new KeyValuePair<string, Action>(name, build)); }
 
@@ -71,7 +152,7 @@ public static class Scenes
 	static AudioSource sound(string name, GameObject parent)
 	{
 		AudioSource source = obj(name, parent, 0, 0, 0).AddComponent<AudioSource>();
-		source.length = 1;
+		source.length = 2;
 		return source;
 	}
 
@@ -83,9 +164,9 @@ public static class Scenes
 	}
 
 	/// <summary>The root tagged Section, carrying the section's script, and the menus' camera.</summary>
-	static GameObject section<T>(string name) where T : MonoBehaviour, new()
+	static GameObject section<T>(string name, string cameraName = "Main Camera") where T : MonoBehaviour, new()
 	{
-		camera("Main Camera", 0);
+		camera(cameraName, 0);
 		GameObject root = obj(name, null, 0, 0, 0);
 		root.tag = "Section";
 		if (typeof(T) != typeof(MonoBehaviour)) root.AddComponent<T>();
@@ -109,9 +190,9 @@ public static class Scenes
 		button("SelectAbsolute", root, 3, 0, "SectionControlsScreen", "selectControls", "absolute");
 	}
 
-	static GameObject button(string name, GameObject parent, float x, float z, string target, string message, string value, float width = 3)
+	static GameObject button(string name, GameObject parent, float x, float z, string target, string message, string value, float width = 3, float y = 1)
 	{
-		GameObject o = obj(name, parent, x, 1, z, width, 1.5f);
+		GameObject o = obj(name, parent, x, y, z, width, 1.5f);
 		o.AddComponent<Collider>();
 		o.AddComponent<Renderer>();
 		ButtonMessage send = o.AddComponent<ButtonMessage>();

@@ -99,7 +99,6 @@ namespace UnityEngine
 	public class Collision
 	{
 		public Vector3 relativeVelocity;
-		public Collider collider;
 	}
 
 	/// <summary>Looks straight down from its position; x and z of the world are x and y of the screen.</summary>
@@ -217,8 +216,9 @@ namespace UnityEngine
 			moving.transform.position = moving.transform.position - hitVelocity * dt;
 			if (s.x - Mathf.Abs(d.x) < s.z - Mathf.Abs(d.z)) body.velocity.x = -body.velocity.x;
 			else body.velocity.z = -body.velocity.z;
-			moving.gameObject.SendMessage("OnCollisionEnter", new Collision { relativeVelocity = hitVelocity, collider = wall }, SendMessageOptions.DontRequireReceiver);
-			wall.gameObject.SendMessage("OnCollisionEnter", new Collision { relativeVelocity = hitVelocity, collider = moving }, SendMessageOptions.DontRequireReceiver);
+			Collision hit = new Collision { relativeVelocity = hitVelocity };
+			moving.gameObject.SendMessage("OnCollisionEnter", hit, SendMessageOptions.DontRequireReceiver);
+			wall.gameObject.SendMessage("OnCollisionEnter", hit, SendMessageOptions.DontRequireReceiver);
 		}
 	}
 }

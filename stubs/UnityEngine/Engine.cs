@@ -81,6 +81,12 @@ namespace UnityEngine
 			Application.isLoadingLevel = false;
 		}
 
+		/// <summary>The application has its focus back.</summary>
+		public static void Focus()
+		{
+			foreach (MonoBehaviour b in behaviours()) call(b, "OnApplicationFocus", true);
+		}
+
 		public static void Run(float seconds)
 		{
 			for (float t = 0; t < seconds - frameTime / 2; t += frameTime) Frame();

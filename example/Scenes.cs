@@ -67,7 +67,8 @@ public static class Scenes
 
 	/// <summary>
 	/// A hole: the course (a 14 x 6 ground that is the touch area, walled round, the tee at x -5 and the cup
-	/// 3 to 9 further right) under the Gameplay Camera, and the HUD 100 to the right under the Hud Camera, its buttons on screen above and below the ground.
+	/// 3 to 9 further right; on holes 2, 5, 8, 11, 14 and 17 a boss patrols
+	/// across it at x -3.5, between three points on the even ones and two on the others) under the Gameplay Camera, and the HUD 100 to the right under the Hud Camera, its buttons on screen above and below the ground.
 	/// </summary>
 	static void hole(int number)
 	{
@@ -93,6 +94,16 @@ public static class Scenes
 		goal.AddComponent<Collider>().isTrigger = true;
 		goal.AddComponent<GoalCollision>();
 		sprite("Sprite", goal, goal.transform.position.x, 0).AddComponent<GoalAnimation>();
+		if (number % 3 == 2)
+		{
+			GameObject boss = obj("Boss", root, -3.5f, 1, 0);
+			boss.AddComponent<Rigidbody>();
+			boss.AddComponent<Collider>().isTrigger = true;
+			boss.AddComponent<BossCollision>();
+			sprite("Sprite", boss, -3.5f, 0).AddComponent<BossSpriteAnimation>();
+			float[] patrol = number % 2 == 0 ? new[] { -2f, 0, 2 } : new[] { -1f, 1 };
+			for (int i = 0; i < patrol.Length; i++) obj("BossPoint" + i, root, -3.5f, 1, patrol[i]);
+		}
 		sprite("BtnCancel", root, 0, 0);
 		obj("TPS Hoorah", root, 0, 2, 0).AddComponent<Animation>();
 		GameObject popupParent = obj("Popups", root, 0, 2, 0);

@@ -815,8 +815,8 @@ public class SectionGameplay : MonoBehaviour {
 			
 			playCommentary("",false);
 			
-			// Random.Range with ints excludes the upper bound, so this yields 1 to 5.
-			switch((int)Mathf.Round(Random.Range(1,6))) {
+			// Random.Range with ints excludes the upper bound, so this yields 1 to 6.
+			switch((int)Mathf.Round(Random.Range(1,7))) {
 				case 1:
 					audioBossFiring1.audio.Play();
 					bossFiringAudio = 1;
@@ -897,8 +897,8 @@ public class SectionGameplay : MonoBehaviour {
 		if(commentary!=0) audioGroan.audio.Play();
 		StartCoroutine(showPopup("penalty"));
 		
-		// Yields 1 to 3, so "bossFire4" is never picked here.
-		int clipNum = (int)Mathf.Round(Random.Range(1,4));
+		// Yields 1 to 4.
+		int clipNum = (int)Mathf.Round(Random.Range(1,5));
 		playCommentary("bossFire"+clipNum,true);
 		switch(clipNum) {
 			case 1: soundTime = 3.25f; break;

@@ -10,6 +10,8 @@ public static class Play
 	public const string toTitle = "wait 5\n";
 	/// <summary>From the start through Play to the first second of hole 1, where touches count.</summary>
 	public const string newGame = toTitle + "tap BtnPlay\nwait 1.5\n";
+	/// <summary>A mulligan from the pause menu: the next hole has loaded.</summary>
+	public const string mulligan = "tap BtnPlayPause\nwait 0.3\ntap BtnMulligan\n";
 
 	/// <summary>A drag that begins on the ground, moves to a screen point and is released.</summary>
 	public static string shot(string to, float wait = 4)

@@ -40,7 +40,17 @@ public static class Scenes
 		});
 		add("SectionOptionsScreen", () => menu<MonoBehaviour>("SectionOptionsScreen", "home"));
 		add("SectionOptionsScreen2", () => menu<MonoBehaviour>("SectionOptionsScreen2", "gameplay"));
-		add("SectionTopScoreScreen", () => menu<MonoBehaviour>("SectionTopScoreScreen", "home"));
+		add("SectionTopScoreScreen", () => {
+			GameObject root = menu<SectionTopScoreScreen>("SectionTopScoreScreen", "home");
+			for (int i = 1; i <= 5; i++)
+			{
+				for (int j = 1; j <= 3; j++)
+				{
+					sprite("Top" + i + "Letter" + j, root, -3 + 0.8f * j, 3 - i).AddComponent<LetterAnimation>();
+					digit("Top" + i + "Digit" + j, root, 1 + 0.8f * j, 3 - i);
+				}
+			}
+		});
 		add("SectionLoadGameScreen", () => {
 			GameObject root = menu<SectionLoadGameScreen>("SectionLoadGameScreen", "home");
 			scorecard(root, 0);

@@ -32,6 +32,12 @@ public static class Play
 		return float.Parse(Regex.Match(line, key + "[= ]([-.0-9]+)").Groups[1].Value, CultureInfo.InvariantCulture);
 	}
 
+	/// <summary>A top-five entry as Global.setHighScore keeps it, with that total.</summary>
+	public static string entry(string name, int total)
+	{
+		return name + "," + (total - 17) + ",1,1,1,1,1,1,1,1,1,1,1,1,1,1,1,1,1";
+	}
+
 	/// <summary>A preferences file holding these lines.</summary>
 	public static string prefs(string lines)
 	{

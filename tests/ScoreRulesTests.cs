@@ -16,8 +16,6 @@ public class ScoreRulesTests
 		return o.AddComponent<Global>();
 	}
 
-	static string entry(string name, int total) { return name + "," + (total - 17) + ",1,1,1,1,1,1,1,1,1,1,1,1,1,1,1,1,1"; }
-
 	[Fact]
 	public void updateAfterLevelKeepsOnlyALowerStrokeAsTheBest()
 	{
@@ -38,13 +36,13 @@ public class ScoreRulesTests
 	{
 		Global g = newGlobal();
 		g.total = 60;
-		g.setHighScore(entry("AAA", 60));
-		Assert.Equal(entry("AAA", 60), PlayerPrefs.GetString("top1"));
-		for (int i = 1; i <= 5; i++) PlayerPrefs.SetString("top" + i, entry("N" + i, 40 + 10 * i));
+		g.setHighScore(Play.entry("AAA", 60));
+		Assert.Equal(Play.entry("AAA", 60), PlayerPrefs.GetString("top1"));
+		for (int i = 1; i <= 5; i++) PlayerPrefs.SetString("top" + i, Play.entry("N" + i, 40 + 10 * i));
 		g.total = 65;
-		g.setHighScore(entry("NEW", 65));
+		g.setHighScore(Play.entry("NEW", 65));
 		g.total = 50;
-		g.setHighScore(entry("TIE", 50));
+		g.setHighScore(Play.entry("TIE", 50));
 		string[] names = new string[5];
 		for (int i = 1; i <= 5; i++) names[i - 1] = PlayerPrefs.GetString("top" + i).Split(',')[0];
 		Assert.Equal(new[] { "N1", "TIE", "N2", "NEW", "N3" }, names);

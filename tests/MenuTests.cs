@@ -43,4 +43,13 @@ public class MenuTests
 		Assert.Contains("Page8 active=True position=-9.75,1,1", log);
 		Assert.Contains("Page9 active=True position=0,1,1", log);
 	}
+
+	[Fact]
+	public void theMusicPlaysAtTheVolumeMusicSettingAfterEachReturnFromAHole()
+	{
+		string script = Play.newGame;
+		for (int i = 0; i < 3; i++) script += "tap BtnPlayPause\nwait 0.3\ntap BtnHome\nwait 1.2\ntap BtnPlay\nwait 1.2\n";
+		string log = Play.run(script, Play.prefs("volumeMusic=50\n"));
+		Assert.Equal(3, System.Text.RegularExpressions.Regex.Matches(log, "play Global volume 0.5\nlevel 2 SectionTitleScreen\n").Count);
+	}
 }

@@ -75,7 +75,7 @@ public class RoundTests
 	{
 		string log = Play.run(Play.newGame + Play.shot("140 160", 3) + "tap BtnPlayPause\nwait 0.3\ntap BtnControls2\nwait 1.2\ntap BtnBack\nwait 1.2\nshow Player\nshow TxtHudStroke\n"
 			+ "tap BtnPlayPause\nwait 0.3\ntap BtnRetry\nwait 1.2\nshow Player\nshow TxtHudStroke\ntap BtnPlayPause\nwait 0.3\ntap BtnHome\nwait 0.1\nprefs\n");
-		Assert.Contains("level 4 SectionControlsScreen2\nplay Global volume 1\nstop Global\nlevel 11 SectionGameplayHole1\nPlayer active=True position=-3.299,1,0 ", log);
+		Assert.Contains("play Global volume 1\nlevel 4 SectionControlsScreen2\nstop Global\nlevel 11 SectionGameplayHole1\nPlayer active=True position=-3.299,1,0 ", log);
 		Assert.Contains("offset=0.125,0 ", Play.shown(log.Substring(0, log.LastIndexOf("level 11")), "TxtHudStroke"));
 		Assert.Contains("position=-5,1,0", Play.shown(log, "Player"));
 		Assert.Contains("offset=0,0 ", Play.shown(log, "TxtHudStroke"));

@@ -73,9 +73,10 @@ namespace UnityEngine
 			Time.timeSinceLevelLoad = 0;
 			scenes[index].Value();
 			Log("level " + index + " " + scenes[index].Key);
-			foreach (MonoBehaviour b in behaviours())
+			foreach (MonoBehaviour b in behaviours().FindAll(b => !b.awoken))
 			{
-				if (!b.awoken && (b.awoken = true)) call(b, "Awake", null);
+				b.awoken = true;
+				call(b, "Awake", null);
 			}
 			foreach (MonoBehaviour b in behaviours()) call(b, "OnLevelWasLoaded", index);
 			Application.isLoadingLevel = false;
@@ -99,9 +100,11 @@ namespace UnityEngine
 			Time.timeSinceLevelLoad += frameTime * Time.timeScale;
 			Input.touches = finger == null ? new Touch[0] : new[] { new Touch { position = finger.Value, phase = lastFinger == null ? TouchPhase.Began : lastFinger.Value.x == finger.Value.x && lastFinger.Value.y == finger.Value.y ? TouchPhase.Stationary : TouchPhase.Moved } };
 			lastFinger = finger;
-			foreach (MonoBehaviour b in behaviours())
+			foreach (MonoBehaviour b in behaviours().FindAll(b => !b.started))
 			{
-				if (!b.started && b && b.gameObject.active && (b.started = true)) call(b, "Start", null);
+				if (!b || !b.gameObject.active) continue;
+				b.started = true;
+				call(b, "Start", null);
 			}
 			if (Time.timeScale > 0)
 			{

@@ -76,9 +76,10 @@ public static class Scenes
 	static readonly string[] popups = { "PopupAce", "PopupBirdie", "PopupBogey", "PopupDoubleBogey", "PopupEagle", "PopupPar", "PopupDoublePar", "PopupPenalty", "PopupLimit" };
 
 	/// <summary>
-	/// A hole: the course (a 14 x 6 ground that is the touch area, walled round, the tee at x -5 and the cup
-	/// 3 to 9 further right; on holes 2, 5, 8, 11, 14 and 17 a boss patrols
-	/// across it at x -3.5, between three points on the even ones and two on the others) under the Gameplay Camera, and the HUD 100 to the right under the Hud Camera, its buttons on screen above and below the ground.
+	/// A hole. The course under the Gameplay Camera: a 14 x 6 ground that is the touch area, walled round,
+	/// the tee at x -5 and the cup 3 to 9 further right; on holes 2, 5, 8, 11, 14 and 17 a boss patrols
+	/// across it at x -3.5, between three points on the even ones and two on the others. The HUD lies 100
+	/// to the right under the Hud Camera, its buttons on screen above and below the ground.
 	/// </summary>
 	static void hole(int number)
 	{

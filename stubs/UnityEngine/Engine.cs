@@ -78,14 +78,14 @@ namespace UnityEngine
 				b.awoken = true;
 				call(b, "Awake", null);
 			}
-			foreach (MonoBehaviour b in behaviours()) call(b, "OnLevelWasLoaded", index);
+			each("OnLevelWasLoaded", index);
 			Application.isLoadingLevel = false;
 		}
 
 		/// <summary>The application has its focus back.</summary>
 		public static void Focus()
 		{
-			foreach (MonoBehaviour b in behaviours()) call(b, "OnApplicationFocus", true);
+			each("OnApplicationFocus", true);
 		}
 
 		public static void Run(float seconds)
@@ -126,11 +126,12 @@ namespace UnityEngine
 			if (pendingLevel >= 0) LoadLevel(pendingLevel);
 		}
 
-		static void each(string method)
+		/// <summary>Calls the method on every script of the active objects.</summary>
+		static void each(string method, object value = null)
 		{
 			foreach (MonoBehaviour b in behaviours())
 			{
-				if (b && b.gameObject.active) call(b, method, null);
+				if (b && b.gameObject.active) call(b, method, value);
 			}
 		}
 

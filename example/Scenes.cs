@@ -99,7 +99,8 @@ public static class Scenes
 		player.AddComponent<Collider>();
 		player.AddComponent<PlayerCollision>();
 		GameObject playerSprite = obj("Sprite", player, -5, 1, 0);
-		foreach (string club in new[] { "Driver", "Iron", "Putter", "Special" }) sprite(club, playerSprite, -5, 0).AddComponent<PlayerSpriteAnimation>();
+		string[] clubs = { "Driver", "Iron", "Putter", "Special" };
+		foreach (string club in clubs) sprite(club, playerSprite, -5, 0).AddComponent<PlayerSpriteAnimation>();
 		sprite("Sprite", obj("Arrow", player, -5, 1, 0), -5, 0).AddComponent<ArrowAnimation>();
 		GameObject goal = obj("Goal", root, -2 + (number - 1) % 7, 1, 0);
 		goal.AddComponent<Collider>().isTrigger = true;
@@ -128,7 +129,6 @@ public static class Scenes
 		GameObject stats = obj("CurrentLevelStats", hud, 100, 1, 4.4f);
 		foreach (string name in new[] { "TxtHudStroke", "TxtHudHole", "TxtHudPar", "TxtHudBest" }) digit(name, stats, 100, 4.4f);
 		GameObject clubButtons = obj("ClubButtons", hud, 100, 1, -4.4f);
-		string[] clubs = { "Driver", "Iron", "Putter", "Special" };
 		for (int i = 0; i < 4; i++) button("Btn" + clubs[i], clubButtons, 94 + 4 * i, -4.4f, "SectionGameplay", "switchPlayer", clubs[i]);
 		GameObject specialLock = obj("BtnSpecialLock", hud, 106, 1.5f, -4.4f, 3, 1.5f);
 		specialLock.AddComponent<Renderer>();

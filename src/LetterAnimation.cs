@@ -14,7 +14,7 @@ public class LetterAnimation : MonoBehaviour
 		var offset = renderer.material.GetTextureOffset("_MainTex");
 		// Recovers the starting row from the material's existing offset so a letter placed in the
 		// editor keeps its row until setLetter runs.
-		spriteRow = (int)Mathf.Round(uvAnimationTileY - 10 * offset.y - 1);
+		spriteRow = (int)Mathf.Round(uvAnimationTileY - uvAnimationTileY * offset.y - 1);
 		renderAnimation();
 	}
 	

@@ -12,7 +12,7 @@ public class NumberAnimation : MonoBehaviour
 	public void Awake() {
 		spriteSize = new Vector2( 1.0f / uvAnimationTileX, 1.0f / uvAnimationTileY );
 		var offset = renderer.material.GetTextureOffset("_MainTex");
-		spriteRow = (int)Mathf.Round(uvAnimationTileY - 10 * offset.y - 1);
+		spriteRow = (int)Mathf.Round(uvAnimationTileY - uvAnimationTileY * offset.y - 1);
 		renderAnimation();
 	}
 	

@@ -47,4 +47,20 @@ public class ScoreRulesTests
 		for (int i = 1; i <= 5; i++) names[i - 1] = PlayerPrefs.GetString("top" + i).Split(',')[0];
 		Assert.Equal(new[] { "N1", "TIE", "N2", "NEW", "N3" }, names);
 	}
+
+	[Fact]
+	public void aDigitOrALetterWokenOnACellOfItsSheetKeepsThatRow()
+	{
+		Engine.Reset(null);
+		GameObject digit = new GameObject("Digit");
+		digit.AddComponent<Renderer>().material.SetTextureOffset("_MainTex", new Vector2(0, 0.875f));
+		NumberAnimation number = digit.AddComponent<NumberAnimation>();
+		number.Awake();
+		number.setDigit("3");
+		Assert.Equal(new Vector2(0.25f, 0.875f), digit.renderer.material.GetTextureOffset("_MainTex"));
+		GameObject letter = new GameObject("Letter");
+		letter.AddComponent<Renderer>().material.SetTextureOffset("_MainTex", new Vector2(0, 0.625f));
+		letter.AddComponent<LetterAnimation>().Awake();
+		Assert.Equal(new Vector2(0, 0.625f), letter.renderer.material.GetTextureOffset("_MainTex"));
+	}
 }

@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using UnityEngine;
 using Boo.Lang;
 using UnityScript.Lang;
@@ -15,7 +16,7 @@ public class PlayerCollision : MonoBehaviour
 	/// </summary>
 	public virtual void OnCollisionEnter(Collision c)
 	{
-		GameObject.FindWithTag("Section").SendMessage("playWallCollisionSound", c.relativeVelocity.magnitude + string.Empty, SendMessageOptions.DontRequireReceiver);
+		GameObject.FindWithTag("Section").SendMessage("playWallCollisionSound", c.relativeVelocity.magnitude.ToString(CultureInfo.InvariantCulture), SendMessageOptions.DontRequireReceiver);
 	}
 
 	public virtual void Main()

@@ -1,6 +1,7 @@
 using UnityEngine;
 using System.Collections;
 using UnityScript.Lang;
+using System.Globalization;
 
 [System.Serializable]
 public class SectionGameplay : MonoBehaviour {
@@ -577,7 +578,7 @@ public class SectionGameplay : MonoBehaviour {
 
 				// Maps arrow size 0.5..1.2 to an animation frame value of 0..84.
 				float angles = (arrowSize*100-50)*1.2f;
-				getSprite(arrow).SendMessage("setAnimation",angles.ToString(),SendMessageOptions.DontRequireReceiver);
+				getSprite(arrow).SendMessage("setAnimation",angles.ToString(CultureInfo.InvariantCulture),SendMessageOptions.DontRequireReceiver);
 				
 				Vector3 spriteAngles = getSprite(player).eulerAngles;
 				spriteAngles.y = angl;
@@ -595,9 +596,9 @@ public class SectionGameplay : MonoBehaviour {
 				// over-long drag keeps its direction but not its length.
 				Array circumferencePoints = getCircumferencePoints(pushDistance,screenPosX,screenPosY,-angl);
 				string tempstr = null;
-				tempstr = circumferencePoints[0].ToString();
+				tempstr = System.Convert.ToString(circumferencePoints[0],CultureInfo.InvariantCulture);
 				float tempX = UnityBuiltins.parseFloat(tempstr);
-				tempstr = circumferencePoints[1].ToString();
+				tempstr = System.Convert.ToString(circumferencePoints[1],CultureInfo.InvariantCulture);
 				float tempY = UnityBuiltins.parseFloat(tempstr);
 				
 				distDeltaX = tempX-screenPosX;
@@ -1376,7 +1377,7 @@ public class SectionGameplay : MonoBehaviour {
 			string saveStateStr = "";
 			int i = 0;
 			while(i < saveState.length) {
-				saveStateStr += saveState[i].ToString();
+				saveStateStr += System.Convert.ToString(saveState[i],CultureInfo.InvariantCulture);
 				if(i < saveState.length -1) saveStateStr += ",";
 				i++;
 			}

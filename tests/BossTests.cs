@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Globalization;
 using System.Text.RegularExpressions;
 using Xunit;
 
@@ -29,7 +30,7 @@ public class BossTests
 		float lastSpeed = 0;
 		foreach (Match shown in Regex.Matches(Play.run(script), "Boss active=True position=-3.5,1,([-.0-9]+) .*velocity=-?0,0,(-?[.0-9]+)"))
 		{
-			float z = float.Parse(shown.Groups[1].Value), speed = float.Parse(shown.Groups[2].Value);
+			float z = float.Parse(shown.Groups[1].Value, CultureInfo.InvariantCulture), speed = float.Parse(shown.Groups[2].Value, CultureInfo.InvariantCulture);
 			if (speed * lastSpeed < 0) turns.Add(z);
 			if (speed != 0) lastSpeed = speed;
 		}

@@ -1,3 +1,4 @@
+using System.Globalization;
 using Xunit;
 
 public class RoundTests
@@ -44,11 +45,15 @@ public class RoundTests
 	public void aGameLeftAfterAStrokeIsOfferedAndContinuesAtTheSavedSpotAndStrokeOrStartsOver()
 	{
 		string prefs = Play.prefs("");
-		Play.run(Play.newGame + Play.shot("140 160", 3), prefs);
+		// On a device whose locale writes decimal commas, the shot and the saved spot come out the same.
+		CultureInfo culture = CultureInfo.CurrentCulture;
+		CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+		try { Play.run(Play.newGame + Play.shot("137.3 187.7", 3), prefs); }
+		finally { CultureInfo.CurrentCulture = culture; }
 		string log = Play.run(Play.toTitle + "tap BtnPlay\nwait 1.2\nshow Score1\ntap BtnContinue\nwait 1.2\nshow Player\nshow TxtHudStroke\n", prefs);
 		Assert.Contains("level 9 SectionLoadGameScreen\n", log);
 		Assert.Contains("offset=0.125,0 ", Play.shown(log, "Score1"));
-		Assert.InRange(Play.number(Play.shown(log, "Player"), "position"), -3.4f, -3.2f);
+		Assert.Contains("position=-3.273,1,0.835 ", Play.shown(log, "Player"));
 		Assert.Contains("offset=0.125,0 ", Play.shown(log, "TxtHudStroke"));
 		log = Play.run(Play.toTitle + "tap BtnPlay\nwait 1.2\ntap BtnNewGame\nwait 1.2\nshow Player\nshow TxtHudStroke\nprefs\n", prefs);
 		Assert.Contains("position=-5,1,0", Play.shown(log, "Player"));

@@ -4,7 +4,6 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using System.Globalization;
 using System.IO;
 using System.Reflection;
 
@@ -38,7 +37,6 @@ namespace UnityEngine
 		/// null).</summary>
 		public static void Reset(string prefsFile)
 		{
-			CultureInfo.DefaultThreadCurrentCulture = CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
 			objects.Clear();
 			routines.Clear();
 			Physics.reset();

@@ -1254,7 +1254,7 @@ public class SectionGameplay : MonoBehaviour {
 			case "birdie": showPapers = true; break;
 			case "eagle": showPapers = true; break;
 			case "par": showPapers = true; break;
-			default: break;
+			default: showPapers = false; break;
 		}
 
 		if(popup) {

@@ -82,8 +82,4 @@ public class ArrowAnimation : MonoBehaviour
 		base.renderer.material.SetTextureOffset("_MainTex", size);
 		base.renderer.material.SetTextureScale("_MainTex", spriteSize);
 	}
-
-	public virtual void Main()
-	{
-	}
 }

@@ -6,10 +6,6 @@ using UnityScript.Lang;
 [Serializable]
 public class BossCollision : MonoBehaviour
 {
-	public BossCollision()
-	{
-	}
-
 	/// <summary>
 	/// Enter and Stay both report the hit, so the section keeps hearing it every physics step while
 	/// the player overlaps.
@@ -28,9 +24,5 @@ public class BossCollision : MonoBehaviour
 		{
 			GameObject.FindWithTag("Section").SendMessage("setPlayerHitBoss", SendMessageOptions.DontRequireReceiver);
 		}
-	}
-
-	public virtual void Main()
-	{
 	}
 }

@@ -146,8 +146,4 @@ public class BossSpriteAnimation : MonoBehaviour
 			}
 		}
 	}
-
-	public virtual void Main()
-	{
-	}
 }

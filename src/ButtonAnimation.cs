@@ -72,8 +72,4 @@ public class ButtonAnimation : MonoBehaviour
 			setState("off");
 		}
 	}
-
-	public virtual void Main()
-	{
-	}
 }

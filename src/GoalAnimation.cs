@@ -67,8 +67,4 @@ public class GoalAnimation : MonoBehaviour
 			}
 		}
 	}
-
-	public virtual void Main()
-	{
-	}
 }

@@ -6,10 +6,6 @@ using UnityScript.Lang;
 [Serializable]
 public class GoalCollision : MonoBehaviour
 {
-	public GoalCollision()
-	{
-	}
-
 	public virtual void OnTriggerEnter(Collider c)
 	{
 		if (c.gameObject.name == "Player")
@@ -26,9 +22,5 @@ public class GoalCollision : MonoBehaviour
 		{
 			GameObject.FindWithTag("Section").SendMessage("setPlayerOverGoal", "false", SendMessageOptions.DontRequireReceiver);
 		}
-	}
-
-	public virtual void Main()
-	{
 	}
 }

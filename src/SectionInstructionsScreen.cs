@@ -141,8 +141,4 @@ public class SectionInstructionsScreen : MonoBehaviour
             }
         }
     }
-
-    public virtual void Main()
-    {
-    }
 }

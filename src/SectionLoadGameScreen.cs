@@ -46,8 +46,4 @@ public class SectionLoadGameScreen : MonoBehaviour
     }
 
     public virtual void showLoadingScreen() => loadingScreen.active = true;
-
-    public virtual void Main()
-    {
-    }
 }

@@ -22,8 +22,4 @@ public class SectionLoadingScreen : MonoBehaviour
         Time.timeScale = 1f;
         globalScript.loadSection(globalScript.nextSection);
     }
-
-    public virtual void Main()
-    {
-    }
 }

@@ -69,8 +69,4 @@ public class SectionLogo2Screen : MonoBehaviour
         if (val == 0) val = 0;
         return val;
     }
-
-    public virtual void Main()
-    {
-    }
 }

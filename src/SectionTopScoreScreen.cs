@@ -55,8 +55,4 @@ public class SectionTopScoreScreen : MonoBehaviour
 	{
 		loadingScreen.active = true;
 	}
-
-	public virtual void Main()
-	{
-	}
 }

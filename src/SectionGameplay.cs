@@ -5,27 +5,27 @@ using System.Globalization;
 
 [System.Serializable]
 public class SectionGameplay : MonoBehaviour {
-	GameObject @global = (null as GameObject);
-	Global globalScript = (null as Global);
-	GameObject section = (null as GameObject);
-	GameObject player = (null as GameObject);
-	GameObject arrow = (null as GameObject);
-	GameObject goal = (null as GameObject);
-	GameObject collision = (null as GameObject);
-	Camera gameplayCamera = (null as Camera);
-	GameObject hud = (null as GameObject);
-	GameObject hudBlackTransparentOverlay = (null as GameObject);
-	GameObject hudCurrentLevelStats = (null as GameObject);
-	GameObject hudClubButtons = (null as GameObject);
-	GameObject hudScorecard = (null as GameObject);
-	GameObject btnPlayPause = (null as GameObject);
-	GameObject btnSpecialLock = (null as GameObject);
-	GameObject buttonBlocker = (null as GameObject);
-	GameObject tpsPapers = (null as GameObject);
-	GameObject boss = (null as GameObject);
+	GameObject @global;
+	Global globalScript;
+	GameObject section;
+	GameObject player;
+	GameObject arrow;
+	GameObject goal;
+	GameObject collision;
+	Camera gameplayCamera;
+	GameObject hud;
+	GameObject hudBlackTransparentOverlay;
+	GameObject hudCurrentLevelStats;
+	GameObject hudClubButtons;
+	GameObject hudScorecard;
+	GameObject btnPlayPause;
+	GameObject btnSpecialLock;
+	GameObject buttonBlocker;
+	GameObject tpsPapers;
+	GameObject boss;
 	
 	Array bossPoints = new Array();
-	GameObject bossPointNext = (null as GameObject);
+	GameObject bossPointNext;
 	int bossPointNextIndex = 0;
 	int bossDir = 1;
 	
@@ -41,20 +41,20 @@ public class SectionGameplay : MonoBehaviour {
 	float playerWieghtOffset = 0;
 	string playerType = "";
 	
-	GameObject playerStartPoint = (null as GameObject);
-	GameObject audioPlayerPushOff = (null as GameObject);
-	GameObject audioBossFiring1 = (null as GameObject);
-	GameObject audioBossFiring2 = (null as GameObject);
-	GameObject audioBossFiring3 = (null as GameObject);
-	GameObject audioBossFiring4 = (null as GameObject);
-	GameObject audioBossFiring5 = (null as GameObject);
-	GameObject audioBossFiring6 = (null as GameObject);
-	GameObject audioFiredMale = (null as GameObject);
-	GameObject audioFiredFemale = (null as GameObject);
-	GameObject audioWinBoss = (null as GameObject);
-	GameObject audioWinMale = (null as GameObject);
-	GameObject audioWinFemale = (null as GameObject);
-	GameObject audioPlayerHit = (null as GameObject);
+	GameObject playerStartPoint;
+	GameObject audioPlayerPushOff;
+	GameObject audioBossFiring1;
+	GameObject audioBossFiring2;
+	GameObject audioBossFiring3;
+	GameObject audioBossFiring4;
+	GameObject audioBossFiring5;
+	GameObject audioBossFiring6;
+	GameObject audioFiredMale;
+	GameObject audioFiredFemale;
+	GameObject audioWinBoss;
+	GameObject audioWinMale;
+	GameObject audioWinFemale;
+	GameObject audioPlayerHit;
 	
 	bool started = false;
 	int stillCount = 0;
@@ -85,9 +85,9 @@ public class SectionGameplay : MonoBehaviour {
 	
 	bool canCancel = false;
 	
-	GameObject btnCancel = (null as GameObject);
+	GameObject btnCancel;
 	
-	GameObject popup = null as GameObject;
+	GameObject popup;
 	
 	bool showPapers = false;
 	
@@ -97,38 +97,38 @@ public class SectionGameplay : MonoBehaviour {
 	
 	int commentary = 2;
 	Array usedCommentary = new Array();
-	GameObject currentCommentary = (null as GameObject);
+	GameObject currentCommentary;
 
-	GameObject audioChooseBoss = (null as GameObject);
-	GameObject audioChooseDriver = (null as GameObject);
-	GameObject audioChooseIron = (null as GameObject);
-	GameObject audioChoosePutter = (null as GameObject);
-	GameObject audioFinishBad = (null as GameObject);
-	GameObject audioFinishGood = (null as GameObject);
-	GameObject audioHole1 = (null as GameObject);
-	GameObject audioHole4 = (null as GameObject);
-	GameObject audioHole7 = (null as GameObject);
-	GameObject audioHole10 = (null as GameObject);
-	GameObject audioHole13 = (null as GameObject);
-	GameObject audioHole16 = (null as GameObject);
-	GameObject audioScoreAce = (null as GameObject);
-	GameObject audioScoreBirdie = (null as GameObject);
-	GameObject audioScoreBogey = (null as GameObject);
-	GameObject audioScoreDoubleBogey = (null as GameObject);
-	GameObject audioScoreEagle = (null as GameObject);
-	GameObject audioScorePar = (null as GameObject);
-	GameObject audioScoreStrokeLimit = (null as GameObject);
-	GameObject audioUseBoss = (null as GameObject);
-	GameObject audioUseDriver = (null as GameObject);
-	GameObject audioUseIron = (null as GameObject);
-	GameObject audioUsePutter = (null as GameObject);
-	GameObject audioBossFire1 = (null as GameObject);
-	GameObject audioBossFire2 = (null as GameObject);
-	GameObject audioBossFire3 = (null as GameObject);
-	GameObject audioBossFire4 = (null as GameObject);
+	GameObject audioChooseBoss;
+	GameObject audioChooseDriver;
+	GameObject audioChooseIron;
+	GameObject audioChoosePutter;
+	GameObject audioFinishBad;
+	GameObject audioFinishGood;
+	GameObject audioHole1;
+	GameObject audioHole4;
+	GameObject audioHole7;
+	GameObject audioHole10;
+	GameObject audioHole13;
+	GameObject audioHole16;
+	GameObject audioScoreAce;
+	GameObject audioScoreBirdie;
+	GameObject audioScoreBogey;
+	GameObject audioScoreDoubleBogey;
+	GameObject audioScoreEagle;
+	GameObject audioScorePar;
+	GameObject audioScoreStrokeLimit;
+	GameObject audioUseBoss;
+	GameObject audioUseDriver;
+	GameObject audioUseIron;
+	GameObject audioUsePutter;
+	GameObject audioBossFire1;
+	GameObject audioBossFire2;
+	GameObject audioBossFire3;
+	GameObject audioBossFire4;
 	
-	GameObject audioClap = (null as GameObject);
-	GameObject audioGroan = (null as GameObject);
+	GameObject audioClap;
+	GameObject audioGroan;
 	
 	int bossFiringAudio = 0;
 	
@@ -817,7 +817,7 @@ public class SectionGameplay : MonoBehaviour {
 			playCommentary("",false);
 			
 			// Random.Range with ints excludes the upper bound, so this yields 1 to 6.
-			switch((int)Mathf.Round(Random.Range(1,7))) {
+			switch(Random.Range(1,7)) {
 				case 1:
 					audioBossFiring1.audio.Play();
 					bossFiringAudio = 1;
@@ -899,7 +899,7 @@ public class SectionGameplay : MonoBehaviour {
 		StartCoroutine(showPopup("penalty"));
 		
 		// Yields 1 to 4.
-		int clipNum = (int)Mathf.Round(Random.Range(1,5));
+		int clipNum = Random.Range(1,5);
 		playCommentary("bossFire"+clipNum,true);
 		switch(clipNum) {
 			case 1: soundTime = 3.25f; break;

@@ -19,7 +19,7 @@ public class SectionInstructionsScreen : MonoBehaviour
 
     public SectionInstructionsScreen()
     {
-        btns = (UnityScript.Lang.Array)new object[0];
+        btns = new UnityScript.Lang.Array();
         btnWidth = 9;
         spacing = 0.75f;
         speedMax = 0.1f;

@@ -16,25 +16,25 @@ public class SectionLoadGameScreen : MonoBehaviour
         // currentScores is a comma-separated list whose last entry holds the level; it defaults to
         // "1".
         string currentScores = PlayerPrefs.GetString("currentScores");
-        UnityScript.Lang.Array splitScores = (UnityScript.Lang.Array)currentScores.Split(new char[1]{","[0]});
-        splitScores[checked(splitScores.length - 1)] = (object)"1";
+        UnityScript.Lang.Array splitScores = currentScores.Split(new char[1]{","[0]});
+        splitScores[splitScores.length - 1] = "1";
         string saveState = PlayerPrefs.GetString("saveState");
         // With a saved state, its fourth comma field replaces the level entry.
         if (Extensions.get_length(saveState) != 0)
         {
-            UnityScript.Lang.Array splitState = (UnityScript.Lang.Array)saveState.Split(new char[1]{","[0]});
-            splitScores[checked(splitScores.length - 1)] = (object)((object)splitState[3]).ToString();
+            UnityScript.Lang.Array splitState = saveState.Split(new char[1]{","[0]});
+            splitScores[splitScores.length - 1] = splitState[3].ToString();
         }
         currentScores = string.Empty;
-        for (int i = 0; i < splitScores.length; i = checked(i + 1))
+        for (int i = 0; i < splitScores.length; i++)
         {
-            currentScores = RuntimeServices.op_Addition(currentScores, ((object)splitScores[i]).ToString());
-            if (i < checked(splitScores.length - 1)) currentScores = RuntimeServices.op_Addition(currentScores, ",");
+            currentScores = RuntimeServices.op_Addition(currentScores, splitScores[i].ToString());
+            if (i < splitScores.length - 1) currentScores = RuntimeServices.op_Addition(currentScores, ",");
         }
         PlayerPrefs.SetString("currentScores", currentScores);
         // Global may be absent when this scene is opened directly, so the messages are only sent
         // when it exists.
-        if ((bool)global)
+        if (global)
         {
             global.SendMessage("setScoreDisplay", SendMessageOptions.DontRequireReceiver);
             global.SendMessage("playAudio", SendMessageOptions.DontRequireReceiver);

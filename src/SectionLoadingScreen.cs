@@ -11,7 +11,7 @@ public class SectionLoadingScreen : MonoBehaviour
     {
         global = GameObject.Find("Global");
         // Without the Global object there is nothing to load, so the screen stays put.
-        if (!(bool)global) return;
+        if (!global) return;
         globalScript = global.GetComponent(typeof(Global)) as Global;
         loadSection();
     }

@@ -49,7 +49,7 @@ public class SectionLogo2Screen : MonoBehaviour
         else if (count < delay)
         {
             if (!playedWhack) playedWhack = true;
-            count = checked(count + 1);
+            count++;
         }
         else if (!calledLoad)
         {

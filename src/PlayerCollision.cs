@@ -1,7 +1,6 @@
 using System;
 using System.Globalization;
 using UnityEngine;
-using Boo.Lang;
 using UnityScript.Lang;
 
 [Serializable]

@@ -1,4 +1,3 @@
-using Boo.Lang.Runtime;
 using System;
 using UnityEngine;
 using UnityScript.Lang;
@@ -34,7 +33,7 @@ public class SectionInstructionsScreen : MonoBehaviour
         // start position.
         for (int i = 0; i < 9; i++)
         {
-            GameObject go = GameObject.Find(RuntimeServices.op_Addition("Page", (object)(i + 1)));
+            GameObject go = GameObject.Find("Page" + (i + 1));
             btns.push(go);
             if (i == 0) startX = go.transform.position.x;
         }

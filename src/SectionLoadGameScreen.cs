@@ -1,4 +1,3 @@
-using Boo.Lang.Runtime;
 using System;
 using UnityEngine;
 using UnityScript.Lang;
@@ -16,20 +15,20 @@ public class SectionLoadGameScreen : MonoBehaviour
         // currentScores is a comma-separated list whose last entry holds the level; it defaults to
         // "1".
         string currentScores = PlayerPrefs.GetString("currentScores");
-        UnityScript.Lang.Array splitScores = currentScores.Split(new char[1]{","[0]});
+        UnityScript.Lang.Array splitScores = currentScores.Split(",".ToCharArray());
         splitScores[splitScores.length - 1] = "1";
         string saveState = PlayerPrefs.GetString("saveState");
         // With a saved state, its fourth comma field replaces the level entry.
-        if (Extensions.get_length(saveState) != 0)
+        if (saveState.Length != 0)
         {
-            UnityScript.Lang.Array splitState = saveState.Split(new char[1]{","[0]});
+            UnityScript.Lang.Array splitState = saveState.Split(",".ToCharArray());
             splitScores[splitScores.length - 1] = splitState[3].ToString();
         }
         currentScores = string.Empty;
         for (int i = 0; i < splitScores.length; i++)
         {
-            currentScores = RuntimeServices.op_Addition(currentScores, splitScores[i].ToString());
-            if (i < splitScores.length - 1) currentScores = RuntimeServices.op_Addition(currentScores, ",");
+            currentScores += splitScores[i].ToString();
+            if (i < splitScores.length - 1) currentScores += ",";
         }
         PlayerPrefs.SetString("currentScores", currentScores);
         // Global may be absent when this scene is opened directly, so the messages are only sent

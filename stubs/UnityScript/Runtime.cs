@@ -1,5 +1,5 @@
-// Replacement for the UnityScript and Boo runtime helpers the scripts call (UnityScript.Lang.Array,
-// UnityBuiltins, Extensions, Boo.Lang.Runtime.RuntimeServices): working code, written from their callers.
+// Replacement for the UnityScript runtime helpers the scripts call (UnityScript.Lang.Array,
+// UnityBuiltins): working code, written from their callers.
 using System.Collections.Generic;
 using System.Globalization;
 using System.Text.RegularExpressions;
@@ -68,18 +68,5 @@ namespace UnityScript.Lang
 			Match m = Regex.Match(text, @"^\s*[-+]?(\d+\.?\d*|\.\d+)([eE][-+]?\d+)?");
 			return m.Success ? float.Parse(m.Value, NumberStyles.Float, CultureInfo.InvariantCulture) : 0;
 		}
-	}
-
-	public static class Extensions
-	{
-		public static int get_length(string text) { return text.Length; }
-	}
-}
-
-namespace Boo.Lang.Runtime
-{
-	public static class RuntimeServices
-	{
-		public static string op_Addition(string left, object right) { return left + right; }
 	}
 }

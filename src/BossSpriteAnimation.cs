@@ -56,14 +56,13 @@ public class BossSpriteAnimation : MonoBehaviour
 		{
 			return;
 		}
-		string currentAction = action;
-		if (currentAction == "fire")
+		if (action == "fire")
 		{
 			spriteRow = 3;
 			startColumn = 0;
 			columnsInSet = 4;
 		}
-		else if (currentAction == "walk")
+		else if (action == "walk")
 		{
 			spriteRow = 0;
 			startColumn = 0;
@@ -108,11 +107,10 @@ public class BossSpriteAnimation : MonoBehaviour
 		spriteColumn++;
 		if (spriteColumn >= startColumn + columnsInSet)
 		{
-			string currentState = state;
 			// Fire walks rows 3,4,5, and after row 3 only one column per row is shown. Past row 5
 			// it holds the last frame and notifies the section, and it repeats that notice each
 			// later step.
-			if (currentState == "fire")
+			if (state == "fire")
 			{
 				spriteRow++;
 				if (spriteRow > 5)
@@ -127,7 +125,7 @@ public class BossSpriteAnimation : MonoBehaviour
 				}
 				spriteColumn = startColumn;
 			}
-			else if (currentState == "walk")
+			else if (state == "walk")
 			{
 				// Walk plays row 0 across four columns, then rows 1 and 2 one column each, then
 				// loops.

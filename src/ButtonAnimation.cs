@@ -35,12 +35,11 @@ public class ButtonAnimation : MonoBehaviour
 		{
 			state = "on";
 		}
-		string currentState = state;
-		if (currentState == "on")
+		if (state == "on")
 		{
 			spriteColumn = startColumn + 1;
 		}
-		else if (currentState == "off")
+		else if (state == "off")
 		{
 			spriteColumn = startColumn;
 		}

@@ -595,11 +595,8 @@ public class SectionGameplay : MonoBehaviour {
 				// The force direction is rebuilt from the angle and the capped distance, so an
 				// over-long drag keeps its direction but not its length.
 				Array circumferencePoints = getCircumferencePoints(pushDistance,screenPosX,screenPosY,-angl);
-				string tempstr = null;
-				tempstr = System.Convert.ToString(circumferencePoints[0],CultureInfo.InvariantCulture);
-				float tempX = UnityBuiltins.parseFloat(tempstr);
-				tempstr = System.Convert.ToString(circumferencePoints[1],CultureInfo.InvariantCulture);
-				float tempY = UnityBuiltins.parseFloat(tempstr);
+				float tempX = UnityBuiltins.parseFloat(System.Convert.ToString(circumferencePoints[0],CultureInfo.InvariantCulture));
+				float tempY = UnityBuiltins.parseFloat(System.Convert.ToString(circumferencePoints[1],CultureInfo.InvariantCulture));
 				
 				distDeltaX = tempX-screenPosX;
 				distDeltaY = tempY-screenPosY;
@@ -1082,8 +1079,7 @@ public class SectionGameplay : MonoBehaviour {
 	public virtual void getNewLevel () {
 		if(@global) {
 			loadingNextLevel = true;
-			GameObject globalParent = GameObject.Find("Global");
-			globalParent.SendMessage("loadSection","nextLevel",SendMessageOptions.DontRequireReceiver);
+			GameObject.Find("Global").SendMessage("loadSection","nextLevel",SendMessageOptions.DontRequireReceiver);
 		}
 		else {
 			resetAfterFiring();
@@ -1426,15 +1422,14 @@ public class SectionGameplay : MonoBehaviour {
 	
 	
 	public virtual float volumePercent() {
-		int p = 1;
 		// volumeSFX is a 0..100 value; 50 yields 0.5.
-		return (volumeSFX * p)/100;
+		return volumeSFX/100;
 	}
 	
 	
 	public virtual void playWallCollisionSound (string speedStr) {
 		float speedFloat = UnityBuiltins.parseFloat(speedStr);
-		audioPlayerHit.audio.volume = speedFloat = speedFloat * volumePercent();
+		audioPlayerHit.audio.volume = speedFloat * volumePercent();
 		audioPlayerHit.audio.Play();
 	}
 	

@@ -60,8 +60,6 @@ namespace UnityScript.Lang
 			return m.Success ? int.Parse(m.Value, NumberStyles.Integer, CultureInfo.InvariantCulture) : 0;
 		}
 
-		public static int parseInt(int value) { return value; }
-
 		/// <summary>The leading number of the text in the invariant culture, 0 where it has none.</summary>
 		public static float parseFloat(string text)
 		{

@@ -30,39 +30,39 @@ public class ArrowAnimation : MonoBehaviour
 	public virtual void setAnimation(string powerStr)
 	{
 		float power = UnityBuiltins.parseFloat(powerStr);
-		float sprite = default(float);
+		float belowBandTop;
 		if (!(power > 20))
 		{
 			spriteRow = 0;
-			sprite = 20 - power;
+			belowBandTop = 20 - power;
 		}
 		else if (!(power > 40))
 		{
 			spriteRow = 1;
-			sprite = 40 - power;
+			belowBandTop = 40 - power;
 		}
 		else if (!(power > 60))
 		{
 			spriteRow = 2;
-			sprite = 60 - power;
+			belowBandTop = 60 - power;
 		}
 		else if (!(power > 80))
 		{
 			spriteRow = 3;
-			sprite = 80 - power;
+			belowBandTop = 80 - power;
 		}
 		else
 		{
 			spriteRow = 4;
-			sprite = 100 - power;
+			belowBandTop = 100 - power;
 		}
 		// The bands are 20 wide, so 6.6 and 13.2 split each band roughly into thirds. A power near
 		// the band top lands in column 2.
-		if (!(sprite > 6.6f))
+		if (!(belowBandTop > 6.6f))
 		{
 			spriteColumn = 2;
 		}
-		else if (!(sprite > 13.2f))
+		else if (!(belowBandTop > 13.2f))
 		{
 			spriteColumn = 1;
 		}
@@ -77,8 +77,8 @@ public class ArrowAnimation : MonoBehaviour
 	{
 		// V runs bottom-up in UV space, so row 0 sits at the top: the offset is 1 minus one tile
 		// minus row tiles.
-		Vector2 size = new Vector2(spriteColumn * spriteSize.x, 1f - spriteSize.y - spriteRow * spriteSize.y);
-		base.renderer.material.SetTextureOffset("_MainTex", size);
+		Vector2 offset = new Vector2(spriteColumn * spriteSize.x, 1f - spriteSize.y - spriteRow * spriteSize.y);
+		base.renderer.material.SetTextureOffset("_MainTex", offset);
 		base.renderer.material.SetTextureScale("_MainTex", spriteSize);
 	}
 }

@@ -97,8 +97,8 @@ public class BossSpriteAnimation : MonoBehaviour
 
 	public virtual void renderAnimation()
 	{
-		Vector2 size = new Vector2(spriteColumn * spriteSize.x, 1f - spriteSize.y - spriteRow * spriteSize.y);
-		base.renderer.material.SetTextureOffset("_MainTex", size);
+		Vector2 offset = new Vector2(spriteColumn * spriteSize.x, 1f - spriteSize.y - spriteRow * spriteSize.y);
+		base.renderer.material.SetTextureOffset("_MainTex", offset);
 		base.renderer.material.SetTextureScale("_MainTex", spriteSize);
 	}
 

@@ -52,14 +52,14 @@ public class ButtonAnimation : MonoBehaviour
 
 	public virtual void renderAnimation()
 	{
-		Vector2 size = new Vector2(spriteColumn * spriteSize.x, 1f - spriteSize.y - spriteRow * spriteSize.y);
-		base.renderer.material.SetTextureOffset("_MainTex", size);
+		Vector2 offset = new Vector2(spriteColumn * spriteSize.x, 1f - spriteSize.y - spriteRow * spriteSize.y);
+		base.renderer.material.SetTextureOffset("_MainTex", offset);
 		base.renderer.material.SetTextureScale("_MainTex", spriteSize);
 	}
 
-	public virtual void setSelected(string @bool)
+	public virtual void setSelected(string isSelected)
 	{
-		if (@bool == "true")
+		if (isSelected == "true")
 		{
 			selected = true;
 			setState("on");

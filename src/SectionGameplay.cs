@@ -5,7 +5,7 @@ using System.Globalization;
 
 [System.Serializable]
 public class SectionGameplay : MonoBehaviour {
-	GameObject @global;
+	GameObject global;
 	Global globalScript;
 	GameObject section;
 	GameObject player;
@@ -145,7 +145,7 @@ public class SectionGameplay : MonoBehaviour {
 		
 		setCameras();
 		
-		@global = GameObject.Find("Global");
+		global = GameObject.Find("Global");
 		section = GameObject.Find("SectionGameplay");
 		player = GameObject.Find("Player");
 		arrow = GameObject.Find("Arrow");
@@ -240,10 +240,10 @@ public class SectionGameplay : MonoBehaviour {
 			stroke = UnityBuiltins.parseInt(saveState[3].ToString());
 		}
 		
-		if(@global) {
-			@global.SendMessage("setStroke",stroke.ToString(),SendMessageOptions.DontRequireReceiver);
+		if(global) {
+			global.SendMessage("setStroke",stroke.ToString(),SendMessageOptions.DontRequireReceiver);
 			
-			globalScript = @global.GetComponent(typeof(Global)) as Global;
+			globalScript = global.GetComponent(typeof(Global)) as Global;
 			
 			commentary = PlayerPrefs.GetInt("commentary");
 			// Hole commentary plays only on the first stroke, so resuming a saved hole mid-way
@@ -335,7 +335,7 @@ public class SectionGameplay : MonoBehaviour {
 		
 		string highScore = @out + "," + scoreString;
 		
-		if(@global) @global.SendMessage("setHighScore",highScore,SendMessageOptions.DontRequireReceiver);
+		if(global) global.SendMessage("setHighScore",highScore,SendMessageOptions.DontRequireReceiver);
 		
 		GameObject enterName = GameObject.Find("EnterName");
 		if(enterName) Destroy(enterName);
@@ -577,8 +577,8 @@ public class SectionGameplay : MonoBehaviour {
 				}
 
 				// Maps arrow size 0.5..1.2 to an animation frame value of 0..84.
-				float angles = (arrowSize*100-50)*1.2f;
-				getSprite(arrow).SendMessage("setAnimation",angles.ToString(CultureInfo.InvariantCulture),SendMessageOptions.DontRequireReceiver);
+				float arrowPower = (arrowSize*100-50)*1.2f;
+				getSprite(arrow).SendMessage("setAnimation",arrowPower.ToString(CultureInfo.InvariantCulture),SendMessageOptions.DontRequireReceiver);
 				
 				Vector3 spriteAngles = getSprite(player).eulerAngles;
 				spriteAngles.y = angl;
@@ -735,8 +735,8 @@ public class SectionGameplay : MonoBehaviour {
 	/// <summary>
 	/// Receives a string from a message, and any value other than "true" clears the flag.
 	/// </summary>
-	public virtual void setPlayerOverGoal (string @bool) {
-		if(@bool=="true") playerOverGoal = true;
+	public virtual void setPlayerOverGoal (string over) {
+		if(over=="true") playerOverGoal = true;
 		else playerOverGoal = false;
 	}
 	
@@ -1041,7 +1041,7 @@ public class SectionGameplay : MonoBehaviour {
 	}
 	
 	
-	public virtual void fadePlayer (bool @bool) {
+	public virtual void fadePlayer (bool fade) {
 		int t = 0;
 		Array playerParts = new Array(getSprite(player).GetComponentsInChildren(typeof(Transform)));
 		
@@ -1049,7 +1049,7 @@ public class SectionGameplay : MonoBehaviour {
 			Transform playerPart = playerParts[t] as Transform;
 			
 			Color partColor = playerPart.gameObject.renderer.material.color;
-			if(@bool) partColor.a = 0.5f;
+			if(fade) partColor.a = 0.5f;
 			else partColor.a = 1;
 			playerPart.gameObject.renderer.material.color = partColor;
 
@@ -1077,7 +1077,7 @@ public class SectionGameplay : MonoBehaviour {
 	
 	
 	public virtual void getNewLevel () {
-		if(@global) {
+		if(global) {
 			loadingNextLevel = true;
 			GameObject.Find("Global").SendMessage("loadSection","nextLevel",SendMessageOptions.DontRequireReceiver);
 		}
@@ -1095,7 +1095,7 @@ public class SectionGameplay : MonoBehaviour {
 		
 		paused = !paused;
 		
-		Array sectionTransforms = new Array(section.GetComponentsInChildren(typeof(AudioSource)));
+		Array audioSources = new Array(section.GetComponentsInChildren(typeof(AudioSource)));
 		
 		int i;
 		
@@ -1105,8 +1105,8 @@ public class SectionGameplay : MonoBehaviour {
 			// timeScale 0 also stops FixedUpdate and the WaitForSeconds timers in the coroutines.
 			Time.timeScale = 0;
 
-			for(i=0; i<(sectionTransforms.length); ++i) {
-				r = sectionTransforms[i] as AudioSource;
+			for(i=0; i<(audioSources.length); ++i) {
+				r = audioSources[i] as AudioSource;
 				if(r.isPlaying) {
 					// Only sources that were playing are remembered, so unpause resumes just
 					// those.
@@ -1122,7 +1122,7 @@ public class SectionGameplay : MonoBehaviour {
 			
 			btnPlayPause.SendMessage("setState","on",SendMessageOptions.DontRequireReceiver);
 			
-			if(@global) @global.SendMessage("setScoreDisplay",SendMessageOptions.DontRequireReceiver);
+			if(global) global.SendMessage("setScoreDisplay",SendMessageOptions.DontRequireReceiver);
 		}
 		else { // unpause
 			Time.timeScale = 1;
@@ -1143,15 +1143,15 @@ public class SectionGameplay : MonoBehaviour {
 	
 	public virtual void gameOver (string scoreStr) {
 		
-		Array sectionTransforms = new Array(section.GetComponentsInChildren(typeof(AudioSource)));
+		Array audioSources = new Array(section.GetComponentsInChildren(typeof(AudioSource)));
 
 		AudioSource r = null;
 
 		int i;
 		Time.timeScale = 0;
 
-		for(i=0; i<(sectionTransforms.length); ++i) {
-			r = sectionTransforms[i] as AudioSource;
+		for(i=0; i<(audioSources.length); ++i) {
+			r = audioSources[i] as AudioSource;
 			if(r.isPlaying) {
 				pausedAudioClips.push(r);
 				r.Pause();
@@ -1165,7 +1165,7 @@ public class SectionGameplay : MonoBehaviour {
 		Destroy(go);
 		btnPlayPause.SetActiveRecursively(false);
 			
-		if(@global) @global.SendMessage("setScoreDisplay",SendMessageOptions.DontRequireReceiver);
+		if(global) global.SendMessage("setScoreDisplay",SendMessageOptions.DontRequireReceiver);
 		
 		GameObject enterName = GameObject.Find("EnterName");
 		if(enterName) {
@@ -1310,23 +1310,23 @@ public class SectionGameplay : MonoBehaviour {
 	}
 	
 	
-	public virtual void disableClubButtons (bool @bool) {
+	public virtual void disableClubButtons (bool disable) {
 		Array buttonTransforms = new Array(hudClubButtons.GetComponentsInChildren(typeof(Transform)));
 		
 		for(int i=1; i<(buttonTransforms.length); ++i){
 			Transform buttonTransform = buttonTransforms[i] as Transform;
 			
 			Color buttonColor = buttonTransform.renderer.material.color;
-			if(@bool) buttonColor.a = 0.1f;
+			if(disable) buttonColor.a = 0.1f;
 			else buttonColor.a = 1;
 			buttonTransform.renderer.material.color = buttonColor;
 		}
 		
-		buttonBlocker.active = @bool;
+		buttonBlocker.active = disable;
 	}
 	
 	
-	public virtual void fadeUI (bool @bool) {
+	public virtual void fadeUI (bool fade) {
 		int i;
 		Array transforms = new Array(hudCurrentLevelStats.GetComponentsInChildren(typeof(Transform)));
 		
@@ -1334,7 +1334,7 @@ public class SectionGameplay : MonoBehaviour {
 			Transform tempTransform = transforms[i] as Transform;
 			Color tempColor = tempTransform.renderer.material.color;
 			Color playPauseColor;
-			if(@bool) {
+			if(fade) {
 				tempColor.a = 0.1f;
 				tempTransform.renderer.material.color = tempColor;
 				playPauseColor = btnPlayPause.renderer.material.color;
@@ -1350,7 +1350,7 @@ public class SectionGameplay : MonoBehaviour {
 			}
 		}
 		
-		fadedUI = @bool;
+		fadedUI = fade;
 	}
 	
 	
@@ -1360,7 +1360,7 @@ public class SectionGameplay : MonoBehaviour {
 		// Worked example: par 3 allows strokes up to 6; reaching 7 ends the hole with the limit
 		// popup.
 		if(stroke <= par * 2) { // restrict player to a maximum amount of strokes (usually 6 for 3 par)
-			if(@global) @global.SendMessage("setStroke",stroke.ToString(),SendMessageOptions.DontRequireReceiver);
+			if(global) global.SendMessage("setStroke",stroke.ToString(),SendMessageOptions.DontRequireReceiver);
 			else setHudValue(hudCurrentLevelStats,"TxtHudStroke",stroke.ToString());
 
 			// Position and stroke are saved only while under the limit, in the order read back by
@@ -1380,18 +1380,18 @@ public class SectionGameplay : MonoBehaviour {
 			PlayerPrefs.SetString("saveState",saveStateStr);
 		}
 		else {
-			if(@global) {
+			if(global) {
 				loadingNextLevel = true;
 				StartCoroutine(showPopup("limit"));
 				
 				
 				if(commentary!=0) {
 					yield return new WaitForSeconds(8.5f);
-					@global.SendMessage("loadSection","nextLevel",SendMessageOptions.DontRequireReceiver);
+					global.SendMessage("loadSection","nextLevel",SendMessageOptions.DontRequireReceiver);
 				}
 				else {
 					yield return new WaitForSeconds(3);
-					@global.SendMessage("loadSection","nextLevel",SendMessageOptions.DontRequireReceiver);
+					global.SendMessage("loadSection","nextLevel",SendMessageOptions.DontRequireReceiver);
 				}
 				
 			}
@@ -1408,15 +1408,15 @@ public class SectionGameplay : MonoBehaviour {
 		volumeSFX = PlayerPrefs.GetFloat("volumeSFX");
 		
 		GameObject allAudio = GameObject.Find("Audio");
-		Array allAudioSources = new Array(allAudio.GetComponentsInChildren(typeof(Transform)));
+		Array audioTransforms = new Array(allAudio.GetComponentsInChildren(typeof(Transform)));
 		
 		int i;
 		
-		for(i=1; i<(allAudioSources.length); ++i){
-			Transform tempAudio = allAudioSources[i] as Transform;
+		for(i=1; i<(audioTransforms.length); ++i){
+			Transform audioTransform = audioTransforms[i] as Transform;
 			// Volumes are scaled relative to their current value, so calling this twice compounds
 			// the reduction.
-			tempAudio.gameObject.audio.volume = tempAudio.gameObject.audio.volume * volumePercent();
+			audioTransform.gameObject.audio.volume = audioTransform.gameObject.audio.volume * volumePercent();
 		}
 	}
 	
@@ -1468,25 +1468,25 @@ public class SectionGameplay : MonoBehaviour {
 		
 	}
 	
-	public virtual void playCommentary (string clipName,bool @bool) {
+	public virtual void playCommentary (string clipName,bool play) {
 		// play commentary if not used
-		if(!@bool) {
+		if(!play) {
 			if(currentCommentary) currentCommentary.audio.Stop();
 		}
 		else {
 			if(commentary == 0) return; // check user preferences
 			
-			bool tempBool = true;
+			bool unused = true;
 			int i;
 			for(i=0; i<(usedCommentary.length); ++i) {
 				string s = usedCommentary[i].ToString();
 				if(s==clipName) {
-					tempBool = false;
+					unused = false;
 					break;
 				}
 			}
 			
-			if(!tempBool) return;
+			if(!unused) return;
 			
 			if(currentCommentary) currentCommentary.audio.Stop();
 			

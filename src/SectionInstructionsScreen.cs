@@ -87,11 +87,11 @@ public class SectionInstructionsScreen : MonoBehaviour
             go.transform.position = goPos;
             for (int i = 1; i < btns.length; i++)
             {
-                GameObject pre = btns[i] as GameObject;
-                GameObject nex = btns[i - 1] as GameObject;
-                Vector3 prePos = pre.transform.position;
-                prePos.x = nex.transform.position.x + btnWidth + spacing;
-                pre.transform.position = prePos;
+                GameObject page = btns[i] as GameObject;
+                GameObject neighbour = btns[i - 1] as GameObject;
+                Vector3 pagePos = page.transform.position;
+                pagePos.x = neighbour.transform.position.x + btnWidth + spacing;
+                page.transform.position = pagePos;
             }
             // When the first page has gone more than two widths plus spacing left of the start, it
             // is moved behind the last page and rotated to the array's end.
@@ -118,11 +118,11 @@ public class SectionInstructionsScreen : MonoBehaviour
             go.transform.position = goPos;
             for (int i = lenH; i > -1; i--)
             {
-                GameObject pre = btns[i] as GameObject;
-                GameObject nex = btns[i + 1] as GameObject;
-                Vector3 prePos = pre.transform.position;
-                prePos.x = nex.transform.position.x - btnWidth - spacing;
-                pre.transform.position = prePos;
+                GameObject page = btns[i] as GameObject;
+                GameObject neighbour = btns[i + 1] as GameObject;
+                Vector3 pagePos = page.transform.position;
+                pagePos.x = neighbour.transform.position.x - btnWidth - spacing;
+                page.transform.position = pagePos;
             }
             // Rightward counterpart: the last page wraps to in front of the first once past the
             // right edge.

@@ -5,14 +5,14 @@ using Xunit;
 
 public class BossTests
 {
-	// The penalty popup shows 2.3 to 4.5 s after this shot, whichever firing sound plays, and the reset
-	// comes 5.5 to 9 s after it, whichever boss commentary plays.
+	// The penalty popup shows 2.2 to 4.5 s after this shot, whichever firing sound plays, and the reset
+	// that hides it comes 4.9 to 9 s after it, whichever boss commentary plays.
 	const string shotAtTheBoss = "touch 240 80\nwait 0.1\ntouch 200 160\nwait 0.1\nrelease\n";
 
 	[Fact]
 	public void theBossFiresThePlayerWhoIsPenalisedAndSentBackToTheTeeWithAStroke()
 	{
-		string log = Play.run(Play.newGame + Play.mulligan + "wait 1.8\n" + shotAtTheBoss + "wait 1\nshow Player\nwait 4\nshow PopupPenalty\nwait 5\nshow Player\nshow TxtHudStroke\nprefs\n");
+		string log = Play.run(Play.newGame + Play.mulligan + "wait 1.8\n" + shotAtTheBoss + "wait 1\nshow Player\nwait 3.7\nshow PopupPenalty\nwait 5\nshow Player\nshow TxtHudStroke\nprefs\n");
 		Assert.Matches("play AudioBossFiring[1-6] volume 1\n(.*\n)*play AudioFiredMale volume 1\nplay AudioGroan volume 1\nplay AudioBossFire[1-4] volume 1\n", log);
 		Assert.Matches("Player active=True position=-4\\.\\d+,1,0 .* velocity=0,0,0", log);
 		Assert.Contains("renderer=True", Play.shown(log, "PopupPenalty"));
